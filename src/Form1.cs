@@ -331,7 +331,7 @@ namespace AutoUTorrent
 		private string getConfigFileLocation()
 		{
 			// get directory_name that app is running from
-			string configFileLocation = System.IO.Path.GetDirectoryName(Application.ExecutablePath) + "\\AutoUTorrent.conf";
+			string configFileLocation = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.ExecutablePath), "AutoUTorrent.conf");
 			return configFileLocation;
 		}
 
