@@ -186,6 +186,7 @@ namespace AutoUTorrent
                 }
             }
 
+            response.Close();
 
             return output;
         }
