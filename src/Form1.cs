@@ -111,7 +111,7 @@ namespace AutoUTorrent
             var sessionUniqueIdentifier = new StringBuilder();
             for (int i = 0; i < 10; i++)
             {
-                var c = (char)(random.Next(65) + 32);
+                var c = (char)(random.Next(65) + 45);
                 sessionUniqueIdentifier.Append(c);
             }
             sessionId = sessionUniqueIdentifier.ToString();
