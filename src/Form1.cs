@@ -122,7 +122,7 @@ namespace AutoUTorrent
             txtActivity.AppendText("Setting upload speed " + uploadSpeed + ", download speed " + downloadSpeed + "\r\n");
             string token = GetToken();
             string cmd = txtWebUIAddress.Text + "?token=" + token + "&action=setsetting&s=max_ul_rate&v=" + uploadSpeed + "&s=max_dl_rate&v=" + downloadSpeed;
-            string output = MakeWebRequest(cmd);
+            MakeWebRequest(cmd);
         }
 
 		private string GetToken()
@@ -159,7 +159,6 @@ namespace AutoUTorrent
 
             Stream resSt = response.GetResponseStream();
 
-            string tempString = null;
             int count = 0;
 
             do
@@ -167,8 +166,7 @@ namespace AutoUTorrent
                 count = resSt.Read(buf, 0, buf.Length);
                 if (count != 0)
                 {
-                    tempString = Encoding.ASCII.GetString(buf, 0, count);
-                    sb.Append(tempString);
+                    sb.Append(Encoding.ASCII.GetString(buf, 0, count));
                 }
             }
             while (count > 0);
@@ -203,9 +201,7 @@ namespace AutoUTorrent
 
         private bool areOtherMachinesIdle()
         {
-            bool areOtherMachinesIdle = (DateTime.Now.Subtract(otherMachinesBusyAt).TotalSeconds > tbIdleTimeout.Value);
-
-            return areOtherMachinesIdle;
+            return DateTime.Now.Subtract(otherMachinesBusyAt).TotalSeconds > tbIdleTimeout.Value;
         }
 
 		private void timer1_Tick(object sender, System.EventArgs e)
@@ -332,8 +328,7 @@ namespace AutoUTorrent
 		private string getConfigFileLocation()
 		{
 			// get directory_name that app is running from
-			string configFileLocation = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.ExecutablePath), "AutoUTorrent.conf");
-			return configFileLocation;
+			return System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.ExecutablePath), "AutoUTorrent.conf");
 		}
 
 		private void LoadConfig()
