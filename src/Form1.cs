@@ -397,7 +397,7 @@ namespace AutoUTorrent
 
 			iniFile.IniWriteValue("Multicast", "Enabled", cbMulticastEnabled.Checked ? "true" : "false");
 			iniFile.IniWriteValue("Multicast", "Ip", txtMulticastIp.Text);
-			iniFile.IniWriteValue("Multicast", "Port", "" + txtMulticastPort.Text);
+			iniFile.IniWriteValue("Multicast", "Port", txtMulticastPort.Text);
 
 			configHasChanged(false);
         }
