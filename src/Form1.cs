@@ -649,12 +649,12 @@ namespace AutoUTorrent
 
 		private void sendMulticast()
 		{
-			using (UdpClient m_sender = new UdpClient())
+			using (UdpClient sender = new UdpClient())
 			{
 				try
 				{
 					IPAddress multicastIPAddress = IPAddress.Parse(txtMulticastIp.Text);
-				    m_sender.JoinMulticastGroup(multicastIPAddress);
+				    sender.JoinMulticastGroup(multicastIPAddress);
 
 					var senderEndPoint = new IPEndPoint(multicastIPAddress, Int32.Parse(txtMulticastPort.Text));
 				    
@@ -662,15 +662,15 @@ namespace AutoUTorrent
 					
 					txtActivity.InvokeEx(c => txtActivity.AppendText("Multicasting status '" + idleStatusAsString + "'\r\n"));
 					
-					byte[] m_bytes = Encoding.Unicode.GetBytes(
+					byte[] message = Encoding.Unicode.GetBytes(
 							multicastHeader + "," + 
 							sessionId + "," + 
 							Environment.MachineName + "," + 
 							idleStatusAsString
 						);
-					m_sender.Send(m_bytes, m_bytes.Length, senderEndPoint);
+					sender.Send(message, message.Length, senderEndPoint);
 
-					m_sender.DropMulticastGroup(multicastIPAddress);
+					sender.DropMulticastGroup(multicastIPAddress);
 				}
 				catch (Exception e)
 				{
@@ -678,7 +678,7 @@ namespace AutoUTorrent
 				}
 				finally
 				{
-					m_sender.Close();
+					sender.Close();
 				}
 			}
 		}
